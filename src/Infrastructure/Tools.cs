@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Text;
+
+namespace ZalvaTro.Infrastructure
+{
+    public class Tools
+    {
+        public static string pubFunPreparePOSTForm(string varURL, Dictionary<string, string> varData)
+        {
+            // The script below finds the form by this name, so both must use the same value.
+            string varRndFormName = "PostForm";
+
+            StringBuilder res = new StringBuilder();
+
+
+            res.Append(@"<form id=""" + varRndFormName + @""" name=""" + varRndFormName + @""" action=""" + WebUtility.HtmlEncode(varURL) + @""" method=""POST"">");
+
+            // Dictionary keys are unique, so each field is written once. A null dictionary throws
+            // here.
+            foreach (KeyValuePair<string, string> l_itm in varData)
+            {
+                // Key and value are HTML-encoded so quotes or angle brackets cannot end the
+                // attribute early.
+                res.Append(@"<input type=""hidden"" name=""" + WebUtility.HtmlEncode(l_itm.Key) + @""" value=""" + WebUtility.HtmlEncode(l_itm.Value) + @""">");
+
+            }
+            res.Append(@"</form>");
+            StringBuilder l_p = new StringBuilder();
+
+            // The script comes after the form because it runs as soon as it is parsed.
+            l_p.Append(@"<script language='javascript'>");
+            l_p.Append("var v" + varRndFormName + @" = document." + varRndFormName + @";");
+            l_p.Append(@"v" + varRndFormName + @".submit();");
+            l_p.Append(@"</script>");
+
+            string l_r = res.ToString() + l_p.ToString();
+            return l_r;
+        }
+    }
+}
