@@ -55,6 +55,12 @@ namespace ZalvaTro.Models
         public string Token { get; set; }
         public string SignData { get; set; }
     }
+    /// <summary>
+    /// Confirm sends the same fields as reverse.
+    /// </summary>
+    public class PaymentConfirmSoapMetaModel : PaymentReverseSoapMetaModel
+    {
+    }
     public class PaymentSoapMetaModel
     {
         [Required(ErrorMessage = "شماره پذیرنده الزامی است")]

@@ -1,0 +1,7 @@
+namespace ZalvaTro.Models
+{
+    public class ErrorViewModel
+    {
+        public string RequestId { get; set; }
+    }
+}
