@@ -1,6 +1,7 @@
 using System.Net;
 using System.Text.RegularExpressions;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
@@ -24,7 +25,7 @@ namespace ZalvaTro.Tests
         {
             gateway.Start();
             GatewayUrl = gateway.Urls.First();
-            factory = new WebApplicationFactory<Program>().WithWebHostBuilder(builder => builder.ConfigureServices(
+            factory = new WebApplicationFactory<Program>().WithWebHostBuilder(builder => builder.UseUrls("http://127.0.0.1:0").ConfigureServices(
                 services => services.Configure<MyConfig>(config => config.IPGWebSrvcURL = config.IPGRouteSrvcURL = GatewayUrl)));
             factory.UseKestrel(0);
             factory.StartServer();
