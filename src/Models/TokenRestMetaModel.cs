@@ -21,7 +21,7 @@ namespace ZalvaTro.Models
         [Required(ErrorMessage = "شماره پایانه الزامی است")]
         public string TerminalID { get; set; }
         [Required(ErrorMessage = "مبلغ الزامی است")]
-        public long Amount { get; set; }
+        public long? Amount { get; set; }
         public string InvoiceNo { get; set; }
         public string DocDate { get; set; }
         public string PayerName { get; set; }
@@ -51,7 +51,7 @@ namespace ZalvaTro.Models
         [Required(ErrorMessage = "شماره پایانه الزامی است")]
         public string TerminalID { get; set; }
         [Required(ErrorMessage = "مبلغ الزامی است")]
-        public long Amount { get; set; }
+        public long? Amount { get; set; }
         public string InvoiceNo { get; set; }
         public string DocDate { get; set; }
         public string PayerName { get; set; }

@@ -81,6 +81,7 @@ namespace ZalvaTro.Tests
             string page = await Post("/VelviRioSoap/GetToken", "FirstKey=k1&SecondKey=k2&MerchantID=&TerminalID=T1&Amount=1");
             Assert.Contains("<li>شماره پذیرنده الزامی است</li>", Errors(page));
             Assert.DoesNotContain("id=\"token\"", page);
+            Assert.Contains("<li>مبلغ الزامی است</li>", Errors(await Post("/VelviRioSoap/GetToken", Keys)));
         }
 
         [Fact]
