@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using ZenleVia;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
@@ -180,23 +181,23 @@ namespace ZalvaTro.Controllers
                     return View();
                 }
 
-                ViewBag.Result = "<li>" + result.Result.Body.ConfirmResult.Message +
-                    "</li><li>شماره پذیرنده : " + result.Result.Body.ConfirmResult.MerchantID +
-                    "</li><li>شماره پایانه : " + result.Result.Body.ConfirmResult.TerminalID +
-                    "</li><li>شماره تراکنش : " + result.Result.Body.ConfirmResult.TransNo +
-                    "</li><li>تاریخ تراکنش : " + result.Result.Body.ConfirmResult.TransDate +
+                ViewBag.Result = "<li>" + WebUtility.HtmlEncode(result.Result.Body.ConfirmResult.Message) +
+                    "</li><li>شماره پذیرنده : " + WebUtility.HtmlEncode(result.Result.Body.ConfirmResult.MerchantID) +
+                    "</li><li>شماره پایانه : " + WebUtility.HtmlEncode(result.Result.Body.ConfirmResult.TerminalID) +
+                    "</li><li>شماره تراکنش : " + WebUtility.HtmlEncode(result.Result.Body.ConfirmResult.TransNo) +
+                    "</li><li>تاریخ تراکنش : " + WebUtility.HtmlEncode(result.Result.Body.ConfirmResult.TransDate) +
                     "</li><li>مبلغ : " + result.Result.Body.ConfirmResult.Amount.ToString("N0") +
                     "</li><li>شماره مرجع : " + result.Result.Body.ConfirmResult.RefNo.ToString() +
-                    "</li><li>شماره پیگیری : " + result.Result.Body.ConfirmResult.TraceNo +
-                    "</li><li>شناسه پرداخت : " + result.Result.Body.ConfirmResult.InvoiceNo +
-                    "</li><li>شناسه خرید : " + result.Result.Body.ConfirmResult.OrderID +
-                    "</li><li>شماره کارت : " + result.Result.Body.ConfirmResult.CardNo +
-                    "</li><li>اطلاعات اضافی : " + result.Result.Body.ConfirmResult.ExtraInf +
-                    "</li><li>نام پرداخت کننده : " + result.Result.Body.ConfirmResult.AppExtraInf.PayerNm +
-                    "</li><li>موبایل پرداخت کننده : " + result.Result.Body.ConfirmResult.AppExtraInf.PayerMobile +
-                    "</li><li>ایمیل پرداخت کننده : " + result.Result.Body.ConfirmResult.AppExtraInf.PayerEmail +
-                    "</li><li>توضیحات : " + result.Result.Body.ConfirmResult.AppExtraInf.Descr +
-                    "</li><li>توکن : " + result.Result.Body.ConfirmResult.Token + "</li>";
+                    "</li><li>شماره پیگیری : " + WebUtility.HtmlEncode(result.Result.Body.ConfirmResult.TraceNo) +
+                    "</li><li>شناسه پرداخت : " + WebUtility.HtmlEncode(result.Result.Body.ConfirmResult.InvoiceNo) +
+                    "</li><li>شناسه خرید : " + WebUtility.HtmlEncode(result.Result.Body.ConfirmResult.OrderID) +
+                    "</li><li>شماره کارت : " + WebUtility.HtmlEncode(result.Result.Body.ConfirmResult.CardNo) +
+                    "</li><li>اطلاعات اضافی : " + WebUtility.HtmlEncode(result.Result.Body.ConfirmResult.ExtraInf) +
+                    "</li><li>نام پرداخت کننده : " + WebUtility.HtmlEncode(result.Result.Body.ConfirmResult.AppExtraInf.PayerNm) +
+                    "</li><li>موبایل پرداخت کننده : " + WebUtility.HtmlEncode(result.Result.Body.ConfirmResult.AppExtraInf.PayerMobile) +
+                    "</li><li>ایمیل پرداخت کننده : " + WebUtility.HtmlEncode(result.Result.Body.ConfirmResult.AppExtraInf.PayerEmail) +
+                    "</li><li>توضیحات : " + WebUtility.HtmlEncode(result.Result.Body.ConfirmResult.AppExtraInf.Descr) +
+                    "</li><li>توکن : " + WebUtility.HtmlEncode(result.Result.Body.ConfirmResult.Token) + "</li>";
             }
             catch (Exception)
             {
@@ -253,23 +254,23 @@ namespace ZalvaTro.Controllers
                     return View();
                 }
 
-                ViewBag.Result = "<li>" + result.Result.Body.ReverseResult.Message +
-                    "</li><li>شماره پذیرنده : " + result.Result.Body.ReverseResult.MerchantID +
-                    "</li><li>شماره پایانه : " + result.Result.Body.ReverseResult.TerminalID +
-                    "</li><li>شماره تراکنش : " + result.Result.Body.ReverseResult.TransNo +
-                    "</li><li>تاریخ تراکنش : " + result.Result.Body.ReverseResult.TransDate +
+                ViewBag.Result = "<li>" + WebUtility.HtmlEncode(result.Result.Body.ReverseResult.Message) +
+                    "</li><li>شماره پذیرنده : " + WebUtility.HtmlEncode(result.Result.Body.ReverseResult.MerchantID) +
+                    "</li><li>شماره پایانه : " + WebUtility.HtmlEncode(result.Result.Body.ReverseResult.TerminalID) +
+                    "</li><li>شماره تراکنش : " + WebUtility.HtmlEncode(result.Result.Body.ReverseResult.TransNo) +
+                    "</li><li>تاریخ تراکنش : " + WebUtility.HtmlEncode(result.Result.Body.ReverseResult.TransDate) +
                     "</li><li>مبلغ : " + result.Result.Body.ReverseResult.Amount.ToString("N0") +
                     "</li><li>شماره مرجع : " + result.Result.Body.ReverseResult.RefNo.ToString() +
-                    "</li><li>شماره پیگیری : " + result.Result.Body.ReverseResult.TraceNo +
-                    "</li><li>شناسه پرداخت : " + result.Result.Body.ReverseResult.InvoiceNo +
-                    "</li><li>شناسه خرید : " + result.Result.Body.ReverseResult.OrderID +
-                    "</li><li>شماره کارت : " + result.Result.Body.ReverseResult.CardNo +
-                    "</li><li>اطلاعات اضافی : " + result.Result.Body.ReverseResult.ExtraInf +
-                    "</li><li>نام پرداخت کننده : " + result.Result.Body.ReverseResult.AppExtraInf.PayerNm +
-                    "</li><li>موبایل پرداخت کننده : " + result.Result.Body.ReverseResult.AppExtraInf.PayerMobile +
-                    "</li><li>ایمیل پرداخت کننده : " + result.Result.Body.ReverseResult.AppExtraInf.PayerEmail +
-                    "</li><li>توضیحات : " + result.Result.Body.ReverseResult.AppExtraInf.Descr +
-                    "</li><li>توکن : " + result.Result.Body.ReverseResult.Token + "</li>";
+                    "</li><li>شماره پیگیری : " + WebUtility.HtmlEncode(result.Result.Body.ReverseResult.TraceNo) +
+                    "</li><li>شناسه پرداخت : " + WebUtility.HtmlEncode(result.Result.Body.ReverseResult.InvoiceNo) +
+                    "</li><li>شناسه خرید : " + WebUtility.HtmlEncode(result.Result.Body.ReverseResult.OrderID) +
+                    "</li><li>شماره کارت : " + WebUtility.HtmlEncode(result.Result.Body.ReverseResult.CardNo) +
+                    "</li><li>اطلاعات اضافی : " + WebUtility.HtmlEncode(result.Result.Body.ReverseResult.ExtraInf) +
+                    "</li><li>نام پرداخت کننده : " + WebUtility.HtmlEncode(result.Result.Body.ReverseResult.AppExtraInf.PayerNm) +
+                    "</li><li>موبایل پرداخت کننده : " + WebUtility.HtmlEncode(result.Result.Body.ReverseResult.AppExtraInf.PayerMobile) +
+                    "</li><li>ایمیل پرداخت کننده : " + WebUtility.HtmlEncode(result.Result.Body.ReverseResult.AppExtraInf.PayerEmail) +
+                    "</li><li>توضیحات : " + WebUtility.HtmlEncode(result.Result.Body.ReverseResult.AppExtraInf.Descr) +
+                    "</li><li>توکن : " + WebUtility.HtmlEncode(result.Result.Body.ReverseResult.Token) + "</li>";
             }
             catch (Exception)
             {

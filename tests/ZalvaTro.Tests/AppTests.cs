@@ -56,7 +56,7 @@ namespace ZalvaTro.Tests
         static string Errors(string page) => WebUtility.HtmlDecode(Regex.Match(page, "validation-summary-errors.*?</ul>", RegexOptions.Singleline).Value);
 
         async Task<string> GetToken() => Regex.Match(
-            await Post("/VelviRioSoap/GetToken", Keys + "&Amount=12345&InvoiceNo=INV1&PayerName=Ali"), "id=\"token\">([^<]+)<").Groups[1].Value;
+            await Post("/VelviRioSoap/GetToken", Keys + "&Amount=12345&InvoiceNo=INV1&PayerName=%3Cb%3EAli%3C%2Fb%3E"), "id=\"token\">([^<]+)<").Groups[1].Value;
 
         /// <summary>Pays on the stand-in's page as the payer would; returns the form that posts back to the app.</summary>
         async Task<string> Pay(string token)
@@ -115,6 +115,7 @@ namespace ZalvaTro.Tests
             await Pay(token);
             string page = await Post("/VelviRioSoap/Confirm", $"{Keys}&Token={token}");
             Assert.Contains("<li>مبلغ : 12,345</li>", page);
+            Assert.Contains("<li>نام پرداخت کننده : &lt;b&gt;Ali&lt;/b&gt;</li>", page);
             Assert.Contains("<li>توکن : " + token + "</li>", page);
         }
 
@@ -126,6 +127,7 @@ namespace ZalvaTro.Tests
             await Post("/VelviRioSoap/Confirm", $"{Keys}&Token={token}");
             string page = await Post("/VelviRioSoap/Reverse", $"{Keys}&Token={token}");
             Assert.Contains("<li>تراکنش برگشت خورد</li>", page);
+            Assert.Contains("<li>نام پرداخت کننده : &lt;b&gt;Ali&lt;/b&gt;</li>", page);
             Assert.Contains("<li>توکن : " + token + "</li>", page);
             Assert.Contains("<li>تراکنش تایید شده و برگشت نخورده‌ای با این توکن یافت نشد</li>", Errors(await Post("/VelviRioSoap/Reverse", $"{Keys}&Token={token}")));
         }
