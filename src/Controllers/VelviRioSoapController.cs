@@ -199,9 +199,9 @@ namespace ZalvaTro.Controllers
                     "</li><li>توضیحات : " + WebUtility.HtmlEncode(result.Result.Body.ConfirmResult.AppExtraInf.Descr) +
                     "</li><li>توکن : " + WebUtility.HtmlEncode(result.Result.Body.ConfirmResult.Token) + "</li>";
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                ModelState.AddModelError(string.Empty, "اطلاعات را کامل نمایید");
+                ModelState.AddModelError(string.Empty, ex.Message);
             }
 
             return View();
@@ -272,9 +272,9 @@ namespace ZalvaTro.Controllers
                     "</li><li>توضیحات : " + WebUtility.HtmlEncode(result.Result.Body.ReverseResult.AppExtraInf.Descr) +
                     "</li><li>توکن : " + WebUtility.HtmlEncode(result.Result.Body.ReverseResult.Token) + "</li>";
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                ModelState.AddModelError(string.Empty, "اطلاعات را کامل نمایید");
+                ModelState.AddModelError(string.Empty, ex.Message);
             }
 
             return View();
