@@ -10,12 +10,12 @@ namespace ZalvaTro.Infrastructure
         public static string pubFunPreparePOSTForm(string varURL, Dictionary<string, string> varData)
         {
             // The script below finds the form by this name, so both must use the same value.
-            string varRndFormName = "PostForm";
+            string varFormName = "PostForm";
 
             StringBuilder res = new StringBuilder();
 
 
-            res.Append(@"<form id=""" + varRndFormName + @""" name=""" + varRndFormName + @""" action=""" + WebUtility.HtmlEncode(varURL) + @""" method=""POST"">");
+            res.Append(@"<form id=""" + varFormName + @""" name=""" + varFormName + @""" action=""" + WebUtility.HtmlEncode(varURL) + @""" method=""POST"">");
 
             // Dictionary keys are unique, so each field is written once. A null dictionary throws
             // here.
@@ -31,8 +31,8 @@ namespace ZalvaTro.Infrastructure
 
             // The script comes after the form because it runs as soon as it is parsed.
             l_p.Append(@"<script language='javascript'>");
-            l_p.Append("var v" + varRndFormName + @" = document." + varRndFormName + @";");
-            l_p.Append(@"v" + varRndFormName + @".submit();");
+            l_p.Append("var v" + varFormName + @" = document." + varFormName + @";");
+            l_p.Append(@"v" + varFormName + @".submit();");
             l_p.Append(@"</script>");
 
             string l_r = res.ToString() + l_p.ToString();
