@@ -27,16 +27,15 @@ namespace ZalvaTro.Infrastructure
 
             }
             res.Append(@"</form>");
-            StringBuilder l_p = new StringBuilder();
+            StringBuilder l_script = new StringBuilder();
 
             // The script comes after the form because it runs as soon as it is parsed.
-            l_p.Append(@"<script language='javascript'>");
-            l_p.Append("var v" + varFormName + @" = document." + varFormName + @";");
-            l_p.Append(@"v" + varFormName + @".submit();");
-            l_p.Append(@"</script>");
+            l_script.Append(@"<script language='javascript'>");
+            l_script.Append("var v" + varFormName + @" = document." + varFormName + @";");
+            l_script.Append(@"v" + varFormName + @".submit();");
+            l_script.Append(@"</script>");
 
-            string l_r = res.ToString() + l_p.ToString();
-            return l_r;
+            return res.ToString() + l_script.ToString();
         }
     }
 }
