@@ -120,9 +120,7 @@ namespace ZalvaTro.Controllers
                     {"TerminalID",model.TerminalID.Trim() },
                     {"Token",model.Token.Trim() }
                 };
-                string rURL = _config.Value.IPGRouteSrvcURL;
-                string rResponse = Tools.pubFunPreparePOSTForm(rURL + "/Route/Payment", dicPOST);
-                ViewBag.Result = rResponse;
+                ViewBag.Result = Tools.pubFunPreparePOSTForm(_config.Value.IPGRouteSrvcURL + "/Route/Payment", dicPOST);
                 return View();
                 #endregion
             }
